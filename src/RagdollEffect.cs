@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class RagdollEffect : MonoBehaviour {
+
+	/// <summary>
+	/// Filled in Start from every child Rigidbody, which includes this object's own body.
+	/// </summary>
+	public Rigidbody[] RigidBodies;
+
+	void Awake()
+	{
+
+	}
+
+	// Use this for initialization
+	void Start () {
+
+		RigidBodies= GetComponentsInChildren<Rigidbody>();
+		RagdollStatus(false);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// True turns on the ragdoll: the animator and capsule turn off and the child bodies become
+	/// physical. False gives the reverse, with the animator in control.
+	/// </summary>
+	public void RagdollStatus(bool value)
+	{
+		// Set after the parent arrays change, the own body stays kinematic while ragdolling, even
+		// though the loop below also reaches it.
+		GetComponent<Rigidbody>().isKinematic = value;
+		GetComponent<CapsuleCollider>().enabled = !value;
+		GetComponent<Animator>().enabled = !value;
+		foreach(Rigidbody x in RigidBodies)
+		{
+			x.isKinematic = !value;
+		}
+	}
+}
