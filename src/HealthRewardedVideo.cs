@@ -36,7 +36,7 @@ public class HealthRewardedVideo : MonoBehaviour ,IGSSInAppPurchases
     {
         // Polled every frame. Only Health_panel_false sets backbool to true, so until then the
         // panel reopens whenever health is 20 or less.
-        if(HealthManager.hm.currentHealth <= 20 && HealthManager.hm.behaviour == HealthManager.Behaviour.Normal && backbool == false)
+        if(HealthManager.hm.currentHealth <= 20 && HealthManager.hm.behaviour == HealthManager.BehaviourAction.player && backbool == false)
         {
             Time.timeScale = 0;                       
             healthpanel.SetActive(true);
