@@ -39,7 +39,7 @@ public class DailyBonus : MonoBehaviour {
                 {
                     SetupBonus(PlayerPrefs.GetInt(TimeManagement.DAILY_BONUS_NUMBER, 0));
                 }
-                else if (TimeManagement.instance.bonusTimeDifference.Minutes > 1)
+                else if (TimeManagement.instance.bonusTimeDifference.Days > 1)
                 {
                     ResetDailyBonus();
                 }

@@ -216,7 +216,7 @@ public class MainMenu : MonoBehaviour,IGSSInAppPurchases {
 		audioSource.PlayOneShot(buttonSound); //Button Sound
 		// Deducts from "Diamonds", a key separate from the CashPref coins shown on this screen.
 		PlayerPrefs.SetInt("Diamonds",(PlayerPrefs.GetInt("Diamonds") - 100)); //Deduct 100 diamonds
-		PlayerPrefs.SetInt("AdsRemoved", 1);
+		PlayerPrefs.SetInt("RemoveAds", 1);
 		removeAdsDialogue.SetActive(false);
 		play.SetActive(true);
 		feedback_btn.SetActive(true);

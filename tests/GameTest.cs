@@ -1,6 +1,7 @@
 // Shared test setup: a fresh engine with the example's scenes, and the game's statics and prefs reset for each test.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -37,6 +38,16 @@ public abstract class GameTest
 	protected static void Do(params string[] commands)
 	{
 		foreach (string c in commands) Commands.Run(c);
+	}
+
+	protected static string Said(params string[] commands)
+	{
+		TextWriter old = Console.Out;
+		StringWriter said = new StringWriter();
+		Console.SetOut(said);
+		try { Do(commands); }
+		finally { Console.SetOut(old); }
+		return said.ToString();
 	}
 
 	protected static GameObject Obj(string name) { return Host.Objects.First(g => g.name == name); }

@@ -178,6 +178,8 @@ namespace UnityEngine
 			Input.mouseHeld = false;
 			PrefsFile = null;
 			Physics.Reset();
+			MediaHost.Reset();
+			SdkHost.Reset();
 		}
 
 		public static void RegisterScene(string name, Action build) { scenes.Add((name, build)); }
