@@ -47,6 +47,7 @@ public static class Commands
 
 	public static void Call(string objectName, string method, string value)
 	{
+		Host.RunStarts(); // as in Unity, a press reaches scripts only after their Start
 		GameObject go = GameObject.Find(objectName);
 		if (go == null)
 		{
@@ -56,7 +57,7 @@ public static class Commands
 		bool found = false;
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 		{
-			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1));
 			if (m == null) continue;
 			found = true;

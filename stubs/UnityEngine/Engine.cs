@@ -300,7 +300,7 @@ namespace UnityEngine
 			Frame();
 		}
 
-		static void RunStarts()
+		public static void RunStarts()
 		{
 			for (int round = 0; round < 10; round++)
 			{
