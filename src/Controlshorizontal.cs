@@ -11,6 +11,8 @@ public class Controlshorizontal : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		SteeringEular = 0f;
+		LeftRect = new Rect(0, 0, Screen.width / 2, Screen.height); // touch areas: the screen's left and right halves
+		RightRect = new Rect(Screen.width / 2, 0, Screen.width / 2, Screen.height);
 	}
 	
 	/// <summary>

@@ -11,6 +11,8 @@ public class Controlsvertical : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		SteeringEular = 0f;
+		LeftRect = new Rect(0, Screen.height / 2, Screen.width, Screen.height / 2); // touch areas: the screen's lower and upper halves
+		RightRect = new Rect(0, 0, Screen.width, Screen.height / 2);
 	}
 	/// <summary>
 	/// Pressing left sets right, which lowers SteeringEular; pressing right sets left, which raises

@@ -319,11 +319,9 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         if (isLevelFinish && adShow)
         {
             adShow = false;
-            // Integer division: (int)timePassed / (int)maxTime is 0 for any time left under
-            // maxTime, so the time part adds 100 only when none of the clock was used. Example: 45
-            // s left of 60, health 80, maxTarget 5 gives (0 + 80) * 2 + 4 * 20 = 240. A maxTime
-            // below 1 truncates to 0 and makes this division throw.
-            var coinTargetbonus = ((int) timePassed / (int) maxTime * 100 + (int) player.GetComponent<HealthManager>().currentHealth) * 2 + (GetComponent<GamePlay>().maxTarget - 1) * 20;
+            // The time part is the share of time left in percent. Example: 45 s left of 60,
+            // health 80, maxTarget 5 gives (75 + 80) * 2 + 4 * 20 = 390.
+            var coinTargetbonus = ((int) (timePassed / maxTime * 100) + (int) player.GetComponent<HealthManager>().currentHealth) * 2 + (GetComponent<GamePlay>().maxTarget - 1) * 20;
             PlayerPrefs.SetInt("CashPref", PlayerPrefs.GetInt("CashPref") + (coinTargetbonus));
             audioSource.PlayOneShot(levelComplete);
             pauseActive = true;
@@ -570,8 +568,6 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         isLevelFinish = true;
         GameAnalytics.NewDesignEvent("levelProgression:" + LevelSelection.LevelSelect + ":LevelCompleted");
         Debug.Log("LevelCompleted " + LevelSelection.LevelSelect);
-        // A balance that falls exactly on a band edge, such as 150, matches no branch, and the
-        // text keeps its previous value.
         if (PlayerPrefs.GetInt("CashPref") == 0)
         {
             levelCompletetext.text = "Improve your score";
@@ -580,39 +576,39 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         {
             levelCompletetext.text = "Your score is better then 10% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 150 && PlayerPrefs.GetInt("CashPref") < 400)
+        if (PlayerPrefs.GetInt("CashPref") >= 150 && PlayerPrefs.GetInt("CashPref") < 400)
         {
             levelCompletetext.text = "Your score is better then 20% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 400 && PlayerPrefs.GetInt("CashPref") < 800)
+        if (PlayerPrefs.GetInt("CashPref") >= 400 && PlayerPrefs.GetInt("CashPref") < 800)
         {
             levelCompletetext.text = "Your score is better then 30% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 800 && PlayerPrefs.GetInt("CashPref") < 1800)
+        if (PlayerPrefs.GetInt("CashPref") >= 800 && PlayerPrefs.GetInt("CashPref") < 1800)
         {
             levelCompletetext.text = "Your score is better then 40% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 1800 && PlayerPrefs.GetInt("CashPref") < 3000)
+        if (PlayerPrefs.GetInt("CashPref") >= 1800 && PlayerPrefs.GetInt("CashPref") < 3000)
         {
             levelCompletetext.text = "Your score is better then 50% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 3000 && PlayerPrefs.GetInt("CashPref") < 5000)
+        if (PlayerPrefs.GetInt("CashPref") >= 3000 && PlayerPrefs.GetInt("CashPref") < 5000)
         {
             levelCompletetext.text = "Your score is better then 60% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 5000 && PlayerPrefs.GetInt("CashPref") < 7000)
+        if (PlayerPrefs.GetInt("CashPref") >= 5000 && PlayerPrefs.GetInt("CashPref") < 7000)
         {
             levelCompletetext.text = "Your score is better then 70% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 7000 && PlayerPrefs.GetInt("CashPref") < 9000)
+        if (PlayerPrefs.GetInt("CashPref") >= 7000 && PlayerPrefs.GetInt("CashPref") < 9000)
         {
             levelCompletetext.text = "Your score is better then 80% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 9000 && PlayerPrefs.GetInt("CashPref") < 12000)
+        if (PlayerPrefs.GetInt("CashPref") >= 9000 && PlayerPrefs.GetInt("CashPref") < 12000)
         {
             levelCompletetext.text = "Your score is better then 90% users";
         }
-        if (PlayerPrefs.GetInt("CashPref") > 12000 && PlayerPrefs.GetInt("CashPref") < 90000)
+        if (PlayerPrefs.GetInt("CashPref") >= 12000 && PlayerPrefs.GetInt("CashPref") < 90000)
         {
             levelCompletetext.text = "Your score is better then 90% users";
         }
@@ -638,63 +634,63 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
                 levelfailtext.text = "Your score is less then 10% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 150 && PlayerPrefs.GetInt("CashPref") < 400)
+        if (PlayerPrefs.GetInt("CashPref") >= 150 && PlayerPrefs.GetInt("CashPref") < 400)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 20% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 400 && PlayerPrefs.GetInt("CashPref") < 800)
+        if (PlayerPrefs.GetInt("CashPref") >= 400 && PlayerPrefs.GetInt("CashPref") < 800)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 30% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 800 && PlayerPrefs.GetInt("CashPref") < 1800)
+        if (PlayerPrefs.GetInt("CashPref") >= 800 && PlayerPrefs.GetInt("CashPref") < 1800)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 40% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 1800 && PlayerPrefs.GetInt("CashPref") < 3000)
+        if (PlayerPrefs.GetInt("CashPref") >= 1800 && PlayerPrefs.GetInt("CashPref") < 3000)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 50% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 3000 && PlayerPrefs.GetInt("CashPref") < 5000)
+        if (PlayerPrefs.GetInt("CashPref") >= 3000 && PlayerPrefs.GetInt("CashPref") < 5000)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 60% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 5000 && PlayerPrefs.GetInt("CashPref") < 7000)
+        if (PlayerPrefs.GetInt("CashPref") >= 5000 && PlayerPrefs.GetInt("CashPref") < 7000)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 70% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 7000 && PlayerPrefs.GetInt("CashPref") < 9000)
+        if (PlayerPrefs.GetInt("CashPref") >= 7000 && PlayerPrefs.GetInt("CashPref") < 9000)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 80% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 9000 && PlayerPrefs.GetInt("CashPref") < 12000)
+        if (PlayerPrefs.GetInt("CashPref") >= 9000 && PlayerPrefs.GetInt("CashPref") < 12000)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
                 levelfailtext.text = "Your score is less then 90% users";
             }
         }
-        if (PlayerPrefs.GetInt("CashPref") > 12000 && PlayerPrefs.GetInt("CashPref") < 90000)
+        if (PlayerPrefs.GetInt("CashPref") >= 12000 && PlayerPrefs.GetInt("CashPref") < 90000)
         {
             if (LevelSelection.LevelSelect >= 1 || LevelSelection.LevelSelect <= 5)
             {
@@ -754,8 +750,8 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
     }
     public void unlock_all_levels()
     {
-        // Runs only when the balance is exactly 10000. No coins are deducted here.
-        if (PlayerPrefs.GetInt("CashPref") == 10000)
+        // Runs when the balance is 10000 or more. No coins are deducted here.
+        if (PlayerPrefs.GetInt("CashPref") >= 10000)
         {
             PlayerPrefs.SetInt("MissionOpen", 5);
             PlayerPrefs.SetInt("Mission1LevelOpen", 5);
@@ -768,8 +764,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
     }
     public void remove_ads()
     {
-        // Runs only when the balance is exactly 20000.
-        if (PlayerPrefs.GetInt("CashPref") == 20000)
+        if (PlayerPrefs.GetInt("CashPref") >= 20000)
         {
             ConsoliPELDERIXUtills.removeAds();
             GameAnalytics.NewDesignEvent("UINavigation:RemoveAds_20000Coins");
