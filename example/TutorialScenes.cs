@@ -52,7 +52,7 @@ public static class TutorialScenes
 	public static GameObject Cutscene(GameObject mainCamera)
 	{
 		GameObject story = Obj("MissionStory");
-		story.With<AudioSource>(a => a.playOnAwake = false);
+		story.With<AudioSource>();
 		GameObject[] images = { Obj("StoryImage1", story), Obj("StoryImage2", story, false) };
 		GameObject Line(int image, int n, string text) { return Label("StoryText" + n, images[image], text, false).gameObject; }
 		story.With<MissionStory>(s =>

@@ -59,7 +59,8 @@ public class HealthManager : MonoBehaviour {
         // scene.
         laserOnce = false;
 
-        currentHealth = maxHealth;
+        // A body first shown mid-level (the robot) keeps the health handed to it.
+        if (currentHealth == 0) currentHealth = maxHealth;
         lightcurrentHealth = lightmaxHealth;
         MainCamera = GameObject.Find("GameManager");
 
@@ -201,10 +202,8 @@ public class HealthManager : MonoBehaviour {
                     MainCamera.GetComponent<GameSetup>().ClearUI();
                     GameObject.Find("Pivot").GetComponent<CameraShake>().enabled = false;
                 }
-
-                // This runs right after the first-time branch disables the shake, so the shake
-                // ends up enabled either way.
-                GameObject.Find("Pivot").GetComponent<CameraShake>().enabled = true;
+                else
+                    GameObject.Find("Pivot").GetComponent<CameraShake>().enabled = true;
                 anim.SetBool("hit_react", true);
                 GameAnalyticsSDK.GameAnalytics.NewDesignEvent("UINavigation:GamePlayScreen:Health_Rewarded_Panel:PanelOpened", 0f);
                  StartCoroutine(Camera_shake_off());

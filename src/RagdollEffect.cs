@@ -30,14 +30,13 @@ public class RagdollEffect : MonoBehaviour {
 	/// </summary>
 	public void RagdollStatus(bool value)
 	{
-		// Set after the parent arrays change, the own body stays kinematic while ragdolling, even
-		// though the loop below also reaches it.
-		GetComponent<Rigidbody>().isKinematic = value;
 		GetComponent<CapsuleCollider>().enabled = !value;
 		GetComponent<Animator>().enabled = !value;
 		foreach(Rigidbody x in RigidBodies)
 		{
 			x.isKinematic = !value;
 		}
+		// Set after the loop, which also reaches it, so the own body stays kinematic while ragdolling.
+		GetComponent<Rigidbody>().isKinematic = value;
 	}
 }

@@ -27,13 +27,10 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		int seenFrame = -1;
-
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
 		public List<AudioClip> Played = new List<AudioClip>();
@@ -61,10 +58,7 @@ namespace UnityEngine
 
 		internal override void EngineUpdate()
 		{
-			bool woke = seenFrame < 0 || seenFrame < Time.frameCount - 1;
-			seenFrame = Time.frameCount;
-			if (woke && playOnAwake && !isPlaying) Play();
-			else if (isPlaying && clip != null)
+			if (isPlaying && clip != null)
 			{
 				time += Time.unscaledDeltaTime;
 				if (time >= clip.length)
@@ -79,7 +73,6 @@ namespace UnityEngine
 		{
 			Played = new List<AudioClip>();
 			isPlaying = false;
-			seenFrame = -1;
 		}
 	}
 
@@ -168,9 +161,6 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		int seenFrame = -1;
-
-		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
 		public bool isPaused { get; private set; }
 		public bool isStopped { get { return !isPlaying && !isPaused; } }
@@ -214,17 +204,13 @@ namespace UnityEngine
 
 		internal override void EngineUpdate()
 		{
-			bool woke = seenFrame < 0 || seenFrame < Time.frameCount - 1;
-			seenFrame = Time.frameCount;
-			if (woke && playOnAwake && !isPlaying && !isPaused) Play(false);
-			else if (isPlaying) time += Time.deltaTime;
+			if (isPlaying) time += Time.deltaTime;
 		}
 
 		internal override void OnCloned()
 		{
 			isPlaying = isPaused = false;
 			time = 0f;
-			seenFrame = -1;
 		}
 	}
 

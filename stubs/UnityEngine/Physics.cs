@@ -134,6 +134,7 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
+		const float Friction = 0.6f; // the default material's dynamic friction
 
 		// Touching pairs of colliders from the last step; the value tells whether the pair is a trigger pair.
 		static readonly Dictionary<Pair, bool> touching = new Dictionary<Pair, bool>();
@@ -312,26 +313,40 @@ namespace UnityEngine
 			foreach (Action e in events) e();
 		}
 
-		// Moves a body by its velocity; it stops where its own solid collider comes to touch another solid one.
+		// Moves a body by its velocity, one axis at a time: along an axis it stops where its own solid collider comes to
+		// touch another solid one, and it slides on along the others, slowed by friction while it rests on something.
 		static void Move(Rigidbody rb, float dt, List<Collider> all)
 		{
 			if (rb.useGravity) rb.velocity += gravity * dt;
 			if (rb.drag > 0f) rb.velocity *= Math.Max(0f, 1f - rb.drag * dt);
-			Vector3 from = rb.transform.position, move = rb.velocity * dt;
-			float t = 1f;
-			foreach (Collider own in rb.GetComponents<Collider>())
+			Vector3 v = rb.velocity;
+			bool resting = false;
+			for (int i = 0; i < 3; i++)
 			{
-				if (!own.enabled || own.isTrigger) continue;
-				Box before = own.BoxAt(from), after = own.BoxAt(from + move);
-				foreach (Collider c in all)
+				Vector3 from = rb.transform.position, move = Vector3.zero;
+				move[i] = v[i] * dt;
+				float t = 1f;
+				foreach (Collider own in rb.GetComponents<Collider>())
 				{
-					if (c.isTrigger || ReferenceEquals(c.gameObject, rb.gameObject) || ReferenceEquals(c.attachedRigidbody, rb)) continue;
-					Box other = c.box;
-					if (after.Overlaps(other) && !before.Overlaps(other)) t = Math.Min(t, before.Sweep(move, other));
+					if (!own.enabled || own.isTrigger) continue;
+					Box before = own.BoxAt(from), after = own.BoxAt(from + move);
+					foreach (Collider c in all)
+					{
+						if (c.isTrigger || ReferenceEquals(c.gameObject, rb.gameObject) || ReferenceEquals(c.attachedRigidbody, rb)) continue;
+						Box other = c.box;
+						if (after.Overlaps(other) && !before.Overlaps(other)) t = Math.Min(t, before.Sweep(move, other));
+					}
 				}
+				if (t < 1f)
+				{
+					resting |= i == 1 && v.y < 0f;
+					v[i] = 0f;
+				}
+				rb.transform.position = from + move * t;
 			}
-			if (t < 1f) rb.velocity = Vector3.zero;
-			rb.transform.position = from + move * t;
+			Vector3 flat = new Vector3(v.x, 0f, v.z);
+			if (resting && flat.magnitude > 0f) v -= flat * (Math.Min(Friction * -gravity.y * dt, flat.magnitude) / flat.magnitude);
+			rb.velocity = v;
 		}
 
 		// As in Unity, the message goes to the collider's object and to its Rigidbody's object.
