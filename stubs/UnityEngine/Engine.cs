@@ -331,7 +331,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					Type ft = f.FieldType;
-					if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.GetValue(target) != null || typeof(Object).IsAssignableFrom(ft)) continue;
+					if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.GetValue(target) != null || typeof(Object).IsAssignableFrom(ft)) continue;
 					if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft == typeof(string)) f.SetValue(target, "");
 					else if (ft.IsClass && !typeof(Delegate).IsAssignableFrom(ft) && (ft.IsDefined(typeof(SerializableAttribute)) || typeof(Events.UnityEvent).IsAssignableFrom(ft) || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
