@@ -34,9 +34,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 		public int tapCount { get; set; }
 	}
@@ -45,7 +43,7 @@ namespace UnityEngine
 	{
 		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		internal static List<Touch> touches = new List<Touch>();
-		internal static bool mouseDown, mouseUp, mouseHeld;
+		internal static bool mouseDown;
 
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return touches.Count; } }
@@ -53,15 +51,13 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
 		internal static void EndFrame()
 		{
 			down.Clear();
 			up.Clear();
-			mouseDown = mouseUp = false;
+			mouseDown = false;
 			touches.RemoveAll(t => t.phase == TouchPhase.Ended);
 		}
 	}
@@ -77,7 +73,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isPlaying { get { return true; } }
 		public static int loadedLevel { get { return SceneManager.GetActiveScene().buildIndex; } }
 		public static string loadedLevelName { get { return SceneManager.GetActiveScene().name; } }
 		public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
@@ -94,7 +89,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 		public bool allowSceneActivation { get; set; }
 	}
 
@@ -147,7 +141,6 @@ namespace UnityEngine
 		public static bool HasQuit { get; internal set; }
 		public static string PrefsFile { get { return prefsFile; } set { prefsFile = value; PlayerPrefs.Load(value); } }
 		public static IReadOnlyDictionary<string, object> Prefs { get { return PlayerPrefs.values; } }
-		public static IList<string> SceneNames { get { return scenes.Select(s => s.name).ToList(); } }
 
 		internal static IEnumerable<GameObject> Live
 		{
@@ -175,7 +168,6 @@ namespace UnityEngine
 			Input.held.Clear();
 			Input.EndFrame();
 			Input.touches.Clear();
-			Input.mouseHeld = false;
 			PrefsFile = null;
 			Physics.Reset();
 			MediaHost.Reset();
@@ -291,12 +283,10 @@ namespace UnityEngine
 		{
 			Input.mousePosition = new Vector3(x, y, 0f);
 			Input.touches.Add(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began, tapCount = 1 });
-			Input.mouseDown = Input.mouseHeld = true;
+			Input.mouseDown = true;
 			Frame();
 			Input.touches.Clear();
 			Input.touches.Add(new Touch { position = new Vector2(x, y), phase = TouchPhase.Ended, tapCount = 1 });
-			Input.mouseHeld = false;
-			Input.mouseUp = true;
 			Frame();
 		}
 
@@ -573,7 +563,6 @@ namespace UnityEngine.SceneManagement
 		internal int index;
 		public string name { get { return index == -2 ? "DontDestroyOnLoad" : Host.SceneName(index); } }
 		public int buildIndex { get { return index; } }
-		public bool isLoaded { get { return index == Host.activeScene || index == -2; } }
 		public GameObject[] GetRootGameObjects()
 		{
 			bool kept = index == -2;
@@ -581,7 +570,6 @@ namespace UnityEngine.SceneManagement
 		}
 	}
 
-	public enum LoadSceneMode { Single, Additive }
 
 	public static class SceneManager
 	{

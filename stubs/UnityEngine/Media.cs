@@ -28,9 +28,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
 		public List<AudioClip> Played = new List<AudioClip>();
@@ -123,7 +121,6 @@ namespace UnityEngine
 	public static class RenderSettings
 	{
 		public static Color ambientSkyColor { get; set; } = new Color(0.212f, 0.227f, 0.259f, 1f);
-		public static Color ambientLight { get { return ambientSkyColor; } set { ambientSkyColor = value; } }
 	}
 
 	public class Camera : Behaviour
@@ -264,8 +261,6 @@ namespace UnityEngine.Events
 		List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke()
 		{
 			foreach (UnityAction call in listeners.ToArray()) call();
@@ -287,7 +282,6 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : Graphic

@@ -378,7 +378,6 @@ namespace UnityEngine
 
 		public bool applyRootMotion;
 		public float speed = 1f;
-		public IDictionary<string, object> Parameters { get { return parameters; } }
 
 		object Get(string name) { return parameters.TryGetValue(name, out object v) ? v : null; }
 
@@ -413,8 +412,6 @@ namespace UnityEngine
 		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { ikRotations[(int)goal] = goalRotation; }
 		public float GetIKPositionWeight(AvatarIKGoal goal) { return ikPositionWeights[(int)goal]; }
 		public Vector3 GetIKPosition(AvatarIKGoal goal) { return ikPositions[(int)goal]; }
-		public float GetIKRotationWeight(AvatarIKGoal goal) { return ikRotationWeights[(int)goal]; }
-		public Quaternion GetIKRotation(AvatarIKGoal goal) { return ikRotations[(int)goal]; }
 
 		internal override void OnCloned()
 		{
