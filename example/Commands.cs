@@ -40,7 +40,7 @@ public static class Commands
 
 	static GameObject Find(string name)
 	{
-		GameObject go = GameObject.Find(name) ?? Host.Objects.FirstOrDefault(g => g.name == name);
+		GameObject go = GameObject.Find(name) ?? Host.Live.FirstOrDefault(g => g.name == name);
 		if (go == null) throw new ArgumentException("No object named " + name);
 		return go;
 	}
@@ -69,9 +69,7 @@ public static class Commands
 			}
 			catch (TargetInvocationException e)
 			{
-				string error = e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (in " + mb.GetType().Name + "." + method + ")";
-				Host.Errors.Add(error);
-				Console.WriteLine(error);
+				Host.Report(e.InnerException, mb.GetType().Name + "." + method);
 			}
 		}
 		if (!found) Console.WriteLine("No script on " + objectName + " has " + method);
@@ -89,7 +87,7 @@ public static class Commands
 		if (name == null)
 		{
 			Console.WriteLine("Scene " + Application.loadedLevelName + " (" + Application.loadedLevel + ")");
-			foreach (GameObject g in Host.Objects.Where(g => g.activeInHierarchy))
+			foreach (GameObject g in Host.Live.Where(g => g.activeInHierarchy))
 				Console.WriteLine("  " + g.name + (Text(g) != null ? ": " + Text(g) : ""));
 			return;
 		}

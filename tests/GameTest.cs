@@ -50,7 +50,7 @@ public abstract class GameTest
 		return said.ToString();
 	}
 
-	protected static GameObject Obj(string name) { return Host.Objects.First(g => g.name == name); }
+	protected static GameObject Obj(string name) { return Host.Live.First(g => g.name == name); }
 	protected static T Get<T>(string name) { return Obj(name).GetComponent<T>(); }
 	protected static string Text(string name) { return Get<UnityEngine.UI.Text>(name).text; }
 	protected static int Coins { get { return PlayerPrefs.GetInt("CashPref"); } set { PlayerPrefs.SetInt("CashPref", value); } }

@@ -182,7 +182,7 @@ public class MainMenuTests : GameTest
 		Assert.True(Obj("UnityAds").activeInHierarchy);
 		Load("MainMenu");
 		Host.Frame();
-		Assert.Single(Host.Objects, g => g.GetComponent<UnityAdvertisement>() != null);
+		Assert.Single(Host.Live, g => g.GetComponent<UnityAdvertisement>() != null);
 		Assert.True(UnityAdvertisement.canShowUnlockReward);
 	}
 }

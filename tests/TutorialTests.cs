@@ -150,9 +150,9 @@ public class TutorialTests : GameTest
 		Assert.Equal(intensity - 1f, flash.GetComponent<Light>().intensity, 2);
 		Assert.True(!On("Smoke1") && On("Smoke2") && On("light"));
 		Do("wait 1");
-		Assert.DoesNotContain(Host.Objects, g => g.name == "MuzzleFlash(Clone)");
+		Assert.DoesNotContain(Host.Live, g => g.name == "MuzzleFlash(Clone)");
 		Do("wait 1");
-		Assert.Single(Host.Objects, g => g.name == "MuzzleFlash(Clone)");
+		Assert.Single(Host.Live, g => g.name == "MuzzleFlash(Clone)");
 		Do("wait 1");
 		Assert.True(On("Smoke1") && !On("Smoke2") && !On("light"));
 		ParticleSystem particles = Get<ParticleSystem>("TransformParticles");

@@ -142,11 +142,10 @@ namespace UnityEngine
 		public static string PrefsFile { get { return prefsFile; } set { prefsFile = value; PlayerPrefs.Load(value); } }
 		public static IReadOnlyDictionary<string, object> Prefs { get { return PlayerPrefs.values; } }
 
-		internal static IEnumerable<GameObject> Live
+		public static IEnumerable<GameObject> Live
 		{
 			get { return objects.Where(g => !g.destroyed && !g.transform.root.gameObject.prefab).ToList(); }
 		}
-		public static IEnumerable<GameObject> Objects { get { return Live; } }
 
 		public static void Reset()
 		{
@@ -360,7 +359,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Report(Exception e, string where)
+		public static void Report(Exception e, string where)
 		{
 			string line = e.GetType().Name + ": " + e.Message + " (in " + where + ")";
 			Errors.Add(line);

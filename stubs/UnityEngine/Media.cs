@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		internal static void Reset()
 		{
-			Debug.Errors.Clear();
 			Resources.loaded.Clear();
 			RenderSettings.ambientSkyColor = new Color(0.212f, 0.227f, 0.259f, 1f);
 			Advertisements.Advertisement.Reset();
@@ -213,17 +212,11 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static readonly List<string> Errors = new List<string>();
-
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
 		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
 		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Text(message)); }
-		public static void LogError(object message)
-		{
-			Errors.Add(Text(message));
-			Console.Out.WriteLine("Error: " + Text(message));
-		}
+		public static void LogError(object message) { Console.Out.WriteLine("Error: " + Text(message)); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
 		public static void DrawLine(Vector3 start, Vector3 end) { }

@@ -272,7 +272,7 @@ namespace UnityEngine
 			foreach (Rigidbody rb in Host.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
 				if (!rb.isKinematic) Move(rb, dt, all);
 
-			List<Item> items = Colliders().Select(c => new Item { c = c, box = c.box, rb = c.attachedRigidbody }).OrderBy(i => i.box.min.x).ToList();
+			List<Item> items = all.Select(c => new Item { c = c, box = c.box, rb = c.attachedRigidbody }).OrderBy(i => i.box.min.x).ToList();
 			Dictionary<Pair, bool> now = new Dictionary<Pair, bool>();
 			List<Action> events = new List<Action>();
 			for (int i = 0; i < items.Count; i++)
