@@ -12,6 +12,13 @@ public static class Commands
 	{
 		string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
+		try { Command(w); }
+		catch (Exception e) { Console.WriteLine(line.Trim() + ": " + (e is IndexOutOfRangeException ? "a value is missing" : e.Message)); }
+		while (Host.SceneJustLoaded) Host.Frame(); // a player first sees a loaded scene after its first frame
+	}
+
+	static void Command(string[] w)
+	{
 		switch (w[0])
 		{
 			case "quit": Application.Quit(); return;

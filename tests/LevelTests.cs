@@ -140,7 +140,7 @@ public class LevelTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("gotoPlayerSelection"));
 		Level(1, 5);
 		Do("GameManager btn_next");
-		Assert.Equal("loadingScene", Application.loadedLevelName);
+		Assert.Equal("cityLevels", Application.loadedLevelName);
 		Assert.Equal(2, MissionSelection.MissionSelect);
 		Assert.Equal(6, LevelSelection.LevelSelect);
 		Level(1, 1);

@@ -185,4 +185,15 @@ public class MainMenuTests : GameTest
 		Assert.Single(Host.Live, g => g.GetComponent<UnityAdvertisement>() != null);
 		Assert.True(UnityAdvertisement.canShowUnlockReward);
 	}
+
+	[Fact]
+	public void MistakenCommandIsReportedAndTheNextRunsOnALoadedScenesFirstFrame()
+	{
+		Load("MainMenu");
+		string said = Said("wait abc", "load 99", "MainMenu ActivateObject NoSuchObj", "MainMenu btn_play", "PlayerSelection ChangeScene 2");
+		Assert.Contains("wait abc: ", said);
+		Assert.Contains("load 99: ", said);
+		Assert.Contains("MainMenu ActivateObject NoSuchObj: No object named NoSuchObj", said);
+		Assert.True(Get<Button>("Mission1").interactable);
+	}
 }

@@ -50,7 +50,7 @@ public class RewardTests : GameTest
 		Do("GameManager WatchVideoToTranform", "wait 3.6");
 		Assert.True(On("basicRobot") && !On("Player"));
 		Do("GameManager WatchVideotoMoveNextLevel");
-		Assert.Equal("loadingScene", Application.loadedLevelName);
+		Assert.Equal("prisonLevels", Application.loadedLevelName);
 		Assert.Equal(3, LevelSelection.LevelSelect);
 		Assert.Equal(3, Pref("Mission1LevelOpen"));
 	}

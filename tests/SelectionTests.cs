@@ -99,7 +99,7 @@ public class SelectionTests : GameTest
 		PlayerPrefs.SetInt("gotoPlayerSelection", 1);
 		Load("PlayerSelection");
 		Do("PlayerSelection ChangeScene 2");
-		Assert.Equal("loadingScene", Scene);
+		Assert.Equal("cityLevels", Scene);
 		Assert.Equal(0, PlayerPrefs.GetInt("gotoPlayerSelection"));
 	}
 
@@ -186,7 +186,7 @@ public class SelectionTests : GameTest
 		Do("wait 3.8");
 		Assert.Equal("LevelSelection", Scene);
 		Do("wait 0.2");
-		Assert.Equal("loadingScene", Scene);
+		Assert.Equal("cityLevels", Scene);
 	}
 
 	[Fact]

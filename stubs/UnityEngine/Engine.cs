@@ -139,6 +139,7 @@ namespace UnityEngine
 
 		public static readonly List<string> Errors = new List<string>();
 		public static bool HasQuit { get; internal set; }
+		public static bool SceneJustLoaded { get; private set; }
 		public static string PrefsFile { get { return prefsFile; } set { prefsFile = value; PlayerPrefs.Load(value); } }
 		public static IReadOnlyDictionary<string, object> Prefs { get { return PlayerPrefs.values; } }
 
@@ -190,17 +191,22 @@ namespace UnityEngine
 		}
 		internal static string SceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].name : ""; }
 
-		internal static AsyncOperation RequestLoad(int index)
+		static int Checked(int index)
 		{
 			if (index < 0 || index >= scenes.Count) throw new ArgumentException("Scene with build index " + index + " couldn't be loaded");
-			pendingScene = index;
+			return index;
+		}
+
+		internal static AsyncOperation RequestLoad(int index)
+		{
+			pendingScene = Checked(index);
 			AsyncOperation op = new AsyncOperation();
 			loads.Add(op);
 			return op;
 		}
 
 		public static void LoadScene(string name) { LoadNow(SceneIndex(name)); }
-		public static void LoadScene(int index) { LoadNow(index); }
+		public static void LoadScene(int index) { LoadNow(Checked(index)); }
 
 		static void LoadNow(int index)
 		{
@@ -209,6 +215,7 @@ namespace UnityEngine
 			objects.RemoveAll(g => g.destroyed);
 			Physics.Reset();
 			activeScene = index;
+			SceneJustLoaded = true;
 			building = true;
 			try { scenes[index].build(); }
 			finally { building = false; }
@@ -233,6 +240,7 @@ namespace UnityEngine
 			Time.unscaledTime += FrameTime;
 			Time.realtimeSinceStartup += FrameTime;
 			Time.frameCount++;
+			SceneJustLoaded = false;
 			RunStarts();
 			fixedTime += Time.deltaTime;
 			for (int steps = 0; Time.timeScale > 0f && fixedTime >= Time.fixedDeltaTime && steps < 20; steps++)
