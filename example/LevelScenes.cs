@@ -45,6 +45,15 @@ public static class LevelScenes
 	static GameObject Enemy(string name, GameObject parent, float x, float z, bool shooter, GameObject bullet, GameObject flash, bool active = true, float patrol = 0f)
 	{
 		GameObject e = Body(name, parent, "Enemy", active).At(x, 0f, z);
+		if (!shooter)
+		{
+			Animator anim = e.GetComponent<Animator>();
+			anim.defaultState = "FightIdle";
+			anim.AddState("kickL", "KickLeft", 1f);
+			anim.AddState("kickR", "KickRight", 1f);
+			anim.AddState("punchL", "PunchLeft", 0.6f);
+			anim.AddState("punchR", "PunchRight", 0.6f);
+		}
 		e.With<NavMeshAgent>();
 		e.With<bl_MiniMapItem>();
 		e.With<NavMeshMovement>(m => m.points = patrol == 0f ? new Transform[0]

@@ -89,7 +89,7 @@ public static class TutorialScenes
 		GameObject particles = Obj("TransformParticles");
 		particles.With<ParticleSystem>();
 		particles.With<UnscaledParticles>();
-		player.With<IKSystem>(k => { k.targetObject = Obj("HandTarget", player).transform; k.weightForPosition = k.weightForRotation = 1; });
+		player.With<IKSystem>(k => { k.targetObject = Obj("HandTarget", player).At(-0.25f, 1.2f, 0.1f).transform; k.weightForPosition = k.weightForRotation = 1; });
 		GameObject panel = Obj("EventsPanel", null, false);
 		panel.With<InvokeEventsOnEnable>(e => e.eventsOnEnable.AddListener(() => e.ReportDesignevent("UINavigation:GamePlayScreen:EventsPanel:Opened")));
 		Obj("ObjectState").With<ObjectState>(o => o.specificGameobject = panel);

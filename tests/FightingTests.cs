@@ -33,6 +33,9 @@ public class FightingTests : GameTest
 		Assert.True(Anim("Enemy1").GetBool("fightMode"));
 		Assert.Contains(new[] { "kickL", "kickR", "punchL", "punchR" }, t => Anim("Enemy1").GetBool(t));
 		Assert.True(Anim("Enemy2").GetBool("shootMode") && Anim("Enemy2").GetBool("shoot"));
+		string seen = "";
+		for (int i = 0; i < 40; i++, Do("wait 0.2")) seen += Anim("Enemy1").GetCurrentAnimatorStateInfo(0).IsName("FightIdle") ? "-" : "A";
+		Assert.Matches("A-+A", seen);
 		Do("GameManager Transformation", "wait 4");
 		Assert.Same(Find("basicRobot").transform, AI("Enemy1").target);
 	}

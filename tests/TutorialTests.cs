@@ -155,15 +155,13 @@ public class TutorialTests : GameTest
 		Assert.Single(Host.Live, g => g.name == "MuzzleFlash(Clone)");
 		Do("wait 1");
 		Assert.True(On("Smoke1") && !On("Smoke2") && !On("light"));
+		Do("move HandTarget 1 2 3");
+		Assert.Equal(new Vector3(1, 2, 3), Obj("LeftHand").transform.position);
 		ParticleSystem particles = Get<ParticleSystem>("TransformParticles");
 		float before = particles.time;
 		Do("GameManager Transformation", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(particles.time > before + 0.9f);
-		Do("Player OnAnimatorIK");
-		Animator animator = Get<Animator>("Player");
-		Assert.Equal(Obj("HandTarget").transform.position, animator.GetIKPosition(AvatarIKGoal.LeftHand));
-		Assert.Equal(1f, animator.GetIKPositionWeight(AvatarIKGoal.LeftHand));
 		Assert.Contains("EventsPanel:Opened", Said("ObjectState ChangeStatus true"));
 		Assert.True(On("EventsPanel"));
 	}

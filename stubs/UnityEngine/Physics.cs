@@ -364,20 +364,24 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		public float normalizedTime { get { return 0f; } }
-		public float length { get { return 0f; } }
-		public bool IsName(string name) { return false; }
+		internal string name;
+		public float normalizedTime { get; internal set; }
+		public bool IsName(string name) { return name == this.name; }
 	}
 
 	public class Animator : Behaviour
 	{
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
 		float[] ikPositionWeights = new float[4], ikRotationWeights = new float[4];
-		Vector3[] ikPositions = new Vector3[4];
-		Quaternion[] ikRotations = { Quaternion.identity, Quaternion.identity, Quaternion.identity, Quaternion.identity };
+		Dictionary<string, (string name, float length)> states = new Dictionary<string, (string, float)>();
+		string state;
+		float length, elapsed;
 
 		public bool applyRootMotion;
 		public float speed = 1f;
+		// Host side, the controller: the state a trigger enters (name, length), and the default state it returns to.
+		public string defaultState = "";
+		public void AddState(string trigger, string name, float length) { states[trigger] = (name, length); }
 
 		object Get(string name) { return parameters.TryGetValue(name, out object v) ? v : null; }
 
@@ -401,17 +405,39 @@ namespace UnityEngine
 			return v is float f ? f : v is int i ? i : 0f;
 		}
 		// A trigger is kept as a bool that stays set until ResetTrigger: there are no transitions to consume it.
-		public void SetTrigger(string name) { parameters[name] = true; }
+		public void SetTrigger(string name)
+		{
+			parameters[name] = true;
+			if (states.TryGetValue(name, out var s)) (state, length, elapsed) = (s.name, s.length, 0f);
+		}
 		public void ResetTrigger(string name) { parameters[name] = false; }
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			return new AnimatorStateInfo { name = state ?? defaultState, normalizedTime = state == null ? 0f : elapsed / length };
+		}
 
+		// The IK goal's bone is the child named after it (LeftHand): placed toward the goal by its weight.
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { ikPositionWeights[(int)goal] = value; }
-		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { ikPositions[(int)goal] = goalPosition; }
+		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition)
+		{
+			Transform bone = transform.Find(goal.ToString());
+			if (bone != null) bone.position = Vector3.Lerp(bone.position, goalPosition, ikPositionWeights[(int)goal]);
+		}
 		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { ikRotationWeights[(int)goal] = value; }
-		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { ikRotations[(int)goal] = goalRotation; }
-		public float GetIKPositionWeight(AvatarIKGoal goal) { return ikPositionWeights[(int)goal]; }
-		public Vector3 GetIKPosition(AvatarIKGoal goal) { return ikPositions[(int)goal]; }
+		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation)
+		{
+			Transform bone = transform.Find(goal.ToString());
+			if (bone != null) bone.rotation = Quaternion.Slerp(bone.rotation, goalRotation, ikRotationWeights[(int)goal]);
+		}
+
+		// After Update: the current state plays on to its end, then the IK pass.
+		internal override void EngineUpdate()
+		{
+			if (state != null && (elapsed += Time.deltaTime * speed) >= length) state = null;
+			foreach (MonoBehaviour mb in gameObject.components.OfType<MonoBehaviour>().ToList())
+				if (mb.started && mb.enabled && !mb.destroyed) Host.Call(mb, "OnAnimatorIK", 0);
+		}
 
 		internal override void OnCloned()
 		{
@@ -419,8 +445,6 @@ namespace UnityEngine
 			parameters = new Dictionary<string, object>(parameters);
 			ikPositionWeights = (float[])ikPositionWeights.Clone();
 			ikRotationWeights = (float[])ikRotationWeights.Clone();
-			ikPositions = (Vector3[])ikPositions.Clone();
-			ikRotations = (Quaternion[])ikRotations.Clone();
 		}
 	}
 }
