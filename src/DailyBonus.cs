@@ -121,7 +121,7 @@ public class DailyBonus : MonoBehaviour {
         // bonus 0.
         if ((bonusID + 1) < dailyBonuses.Length)
         {
-            PlayerPrefs.SetInt(TimeManagement.DAILY_BONUS_NUMBER, PlayerPrefs.GetInt(TimeManagement.DAILY_BONUS_NUMBER) + 1);
+            PlayerPrefs.SetInt(TimeManagement.DAILY_BONUS_NUMBER, bonusID + 1);
         }
         else
         {

@@ -58,6 +58,8 @@ public class MissionSelection : MonoBehaviour, IGSSInAppPurchases {
 	
 
 		coinsText.text = "Your Coins : " + PlayerPrefs.GetInt ("CashPref");
+		unLockLevelMainBtn.interactable = PlayerPrefs.GetInt ("CashPref") >= unlockLevelsPrice;
+		unLockLevelPanelBtn.interactable = PlayerPrefs.GetInt ("CashPref") >= unlockLevelsPrice;
 
 
 		if(Input.GetKeyUp(KeyCode.Escape)){
@@ -143,7 +145,8 @@ public class MissionSelection : MonoBehaviour, IGSSInAppPurchases {
 
 	public void MissionRewardedVideoCompleted(){
 
-		MissionOpen += 1;
+		PlayerPrefs.SetInt ("MissionOpen", Mathf.Min (PlayerPrefs.GetInt ("MissionOpen") + 1, 5));
+		MissionOpen = PlayerPrefs.GetInt("MissionOpen");
 		GameAnalytics.NewDesignEvent("RewardedVideo:MissionSelectionScreen:UnlockMission:VideoCompleted", 0f);
 
 	}

@@ -229,6 +229,7 @@ public class PlayerSelection : MonoBehaviour, IGSSInAppPurchases {
 		PlayerPrefs.Save ();
 		GameAnalytics.NewDesignEvent("RewardedVideo:PlayerSelectionScreen:UnlockMonster:VideoCompleted", 0f);
 		EarnCoinPanel.SetActive (false);
+		Players [SelectCount].SetActive (true);
 
 	}
 

@@ -91,6 +91,44 @@ public class SelectionTests : GameTest
 	}
 
 	[Fact]
+	public void WeekRollsOverUnlockButtonsNeedThePriceVideoUnlocksKeepAndShow()
+	{
+		string dayAgo = System.DateTime.Now.AddDays(-1).ToBinary().ToString();
+		PlayerPrefs.SetString(TimeManagement.DAILY_BONUS_LAST_TIME, dayAgo);
+		PlayerPrefs.SetInt(TimeManagement.DAILY_BONUS_NUMBER, 6);
+		Load("MainMenu");
+		Do("wait 1.1", "DailyBonus GiveBonus 6");
+		PlayerPrefs.SetInt(TimeManagement.DONT_SHOW_AGAIN, 1);
+		Load("MainMenu");
+		Do("wait 1.1", "DailyBonus GiveBonus 0");
+		Assert.Equal(1, PlayerPrefs.GetInt(TimeManagement.DAILY_BONUS_NUMBER));
+		PlayerPrefs.SetString(TimeManagement.DAILY_BONUS_LAST_TIME, dayAgo);
+		PlayerPrefs.SetInt(TimeManagement.DONT_SHOW_AGAIN, 1);
+		Load("MainMenu");
+		Do("wait 1.1");
+		Assert.True(Open("Bonus2") && !Open("Bonus1") && !Open("Bonus3"));
+		Do("DailyBonus GiveBonus 1");
+		Assert.Equal(250, Coins);
+
+		Coins = 9999;
+		PlayerPrefs.SetInt("MissionOpen", 4);
+		Load("MissionSelection");
+		Assert.False(Open("unLockLevelMainBtn") || Open("unLockLevelPanelBtn"));
+		Coins = 10000;
+		Do("wait 0.1");
+		Assert.True(Open("unLockLevelMainBtn") && Open("unLockLevelPanelBtn"));
+		Do("MissionSelection ShowRewardedVideo", "MissionSelection ChangeScene Mission5", "wait 0.1", "LevelSelection OnBtnBack", "wait 0.1");
+		Assert.True(Open("Mission5") && !Active("Lock5"));
+		Do("MissionSelection ShowRewardedVideo", "wait 0.1");
+		Assert.Equal(5, PlayerPrefs.GetInt("MissionOpen"));
+		Assert.Empty(Host.Errors);
+
+		Load("PlayerSelection");
+		Do("PlayerSelection SelectionBtn right", "wait 5.1", "PlayerSelection WatchRewardedVideo");
+		Assert.True(Active("Player2") && !Active("EarnCoinPanel"));
+	}
+
+	[Fact]
 	public void ContinueToMissionSelectionOrLoading()
 	{
 		Load("PlayerSelection");
@@ -114,7 +152,7 @@ public class SelectionTests : GameTest
 		Assert.True(Open("Mission3") && !Active("Lock3"));
 		Assert.False(Open("Mission4"));
 		Do("MissionSelection UnlocklevelsButtonPressed");
-		Assert.Equal(2, PlayerPrefs.GetInt("MissionOpen"));
+		Assert.Equal(3, PlayerPrefs.GetInt("MissionOpen"));
 		PELDERIXInAppPurchases.TestStoreAnswersPaid = id => true;
 		Do("MissionSelection UnlocklevelsButtonPressed");
 		Assert.Equal(5, PlayerPrefs.GetInt("Mission3LevelOpen"));
