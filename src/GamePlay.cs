@@ -57,9 +57,9 @@ public class GamePlay : MonoBehaviour {
             {
                 for (int i = 0; i < destinations.Length; i++)
                 {
-                    // Each destination or key index serves levels i+1, i+6, i+11 and i+16, so
+                    // Each destination or key index serves levels i+1, i+6, i+11, i+16 and i+21, so
                     // levels repeat every 5; for example, level 7 uses index 1.
-                    if (LevelSelection.LevelSelect == 1 + i || LevelSelection.LevelSelect == 6 + i || LevelSelection.LevelSelect == 11 + i || LevelSelection.LevelSelect == 16 + i)
+                    if (LevelSelection.LevelSelect == 1 + i || LevelSelection.LevelSelect == 6 + i || LevelSelection.LevelSelect == 11 + i || LevelSelection.LevelSelect == 16 + i || LevelSelection.LevelSelect == 21 + i)
                     {
                         destinations[i].SetActive(true);
                     }
@@ -72,7 +72,7 @@ public class GamePlay : MonoBehaviour {
             {
                 for (int i = 0; i < destinations.Length; i++)
                 {
-                    if (LevelSelection.LevelSelect == 1 + i || LevelSelection.LevelSelect == 6 + i || LevelSelection.LevelSelect == 11 + i || LevelSelection.LevelSelect == 16 + i)
+                    if (LevelSelection.LevelSelect == 1 + i || LevelSelection.LevelSelect == 6 + i || LevelSelection.LevelSelect == 11 + i || LevelSelection.LevelSelect == 16 + i || LevelSelection.LevelSelect == 21 + i)
                     {
                         keys[i].SetActive(true);
                     }

@@ -173,11 +173,11 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         levelNoText.text = "Level " + levelNo.ToString("00");
         for (int i = 0; i < PlayerSpawnPoints.Length; i++)
         {
-            // Levels repeat in groups of five. Levels 1, 6, 11 and 16 use spawn point and Levels
-            // entry 0, levels 2, 7, 12 and 17 use entry 1, and so on. Levels must have at least as
+            // Levels repeat in groups of five. Levels 1, 6, 11, 16 and 21 use spawn point and Levels
+            // entry 0, levels 2, 7, 12, 17 and 22 use entry 1, and so on. Levels must have at least as
             // many entries as PlayerSpawnPoints.
             if (LevelSelection.LevelSelect == (1 + i) || LevelSelection.LevelSelect == (6 + i) ||
-                LevelSelection.LevelSelect == (11 + i) || LevelSelection.LevelSelect == (16 + i))
+                LevelSelection.LevelSelect == (11 + i) || LevelSelection.LevelSelect == (16 + i) || LevelSelection.LevelSelect == (21 + i))
             {
                 player.transform.position = PlayerSpawnPoints[i].transform.position;
                 player.transform.eulerAngles = PlayerSpawnPoints[i].transform.eulerAngles;
@@ -297,6 +297,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
                 timeUp = true;
                 adShow = false;
                 audioSource.PlayOneShot(levelFail);
+                pauseActive = true;
                 pauseButton.SetActive(false);
                 if (isCrashed)
                 {
@@ -325,6 +326,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
             PlayerPrefs.SetInt("CashPref", PlayerPrefs.GetInt("CashPref") + (coinTargetbonus));
             audioSource.PlayOneShot(levelComplete);
             pauseActive = true;
+            isTimeCount = false;
             successDialogue.SetActive(true);
             ConsoliPELDERIXUtills.showAd(2);
             successCoinText.text =
@@ -731,6 +733,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         // object with a HealthManager.
         var player = GameObject.FindGameObjectWithTag("Player");
         player.GetComponent<HealthManager>().Revive();
+        pauseActive = timeUp = false;
         gameOverDialogue.SetActive(false);
         ShowUI();
     }

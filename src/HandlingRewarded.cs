@@ -38,8 +38,8 @@ public class HandlingRewarded : MonoBehaviour
    
 
    /// <summary>
-   /// The Watch methods each set exactly one flag, so normally one branch runs. A flag is not
-   /// cleared here, so it stays set for the next completion until another Watch call overwrites it.
+   /// The Watch methods each set exactly one flag, and a completion clears them all, so it grants
+   /// only the reward its Watch chose.
    /// </summary>
    public void RewardedComplete()
     {
@@ -83,6 +83,9 @@ public class HandlingRewarded : MonoBehaviour
         {
             GS.MovetoNextLevelOnVideoComplete();
         }
+        RobotTransformation.transformationbool = LaserRewardedVideo.LASERRewardedVideobool = Hulk_rewarded_video.hulkrewardedbool =
+            HealthRewardedVideo.healthincreasebool = TimerRewardedVideo.timer_rewarded_video_bool = KnifeAttack.KnifeAttckbool =
+            KnifeAttack.KnifeVideoBool = GameSetup.move_to_next_level_bool = false;
 
 
     }

@@ -279,4 +279,31 @@ public class LevelTests : GameTest
 		Do("GameManager handlerIAPItem unlock_all_monsters");
 		Assert.Equal(1, PlayerPrefs.GetInt("Player8Buy"));
 	}
+
+	[Fact]
+	public void MissionFiveLevelsFailDialogsReviveAndSuccess()
+	{
+		string[] die = { "Player ApplyDamage 100", "GameManager Health_panel_false", "wait 2.1", "key Escape" };
+		Level(1, 1);
+		Do("GameManager btn_Play");
+		Do(die);
+		Assert.True(On("gameOverDialogue") && !On("pauseDialogue"));
+		Do("GameManager ShowRewardedVideo", "wait 31", "GameManager time_panel_back", "wait 31", "key Escape");
+		Assert.True(On("timeUpDialogue") && !On("pauseDialogue"));
+		Level(1, 1);
+		Do("GameManager btn_Play", "wait 31", "GameManager WatchVideoToIncreaseTime");
+		Do(die);
+		Do("GameManager ShowRewardedVideo");
+		Assert.True(!On("gameOverDialogue") && GameSetup.timePassed < 240f);
+		Level(5, 21);
+		Assert.True(On("Level1") && !On("Level2"));
+		Assert.Equal(Obj("SpawnPoint1").transform.position, Obj("Player").transform.position);
+		Do("GameManager btn_Play");
+		Clear();
+		int coins = Coins;
+		Do("wait 31");
+		Assert.True(On("successDialogue") && !On("increase_timer_panel"));
+		Assert.Equal(coins, Coins);
+		Assert.InRange(coins, 500, 520);
+	}
 }

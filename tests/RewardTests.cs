@@ -140,15 +140,16 @@ public class RewardTests : GameTest
 	[Fact]
 	public void EachWatchMarksOnlyItsReward()
 	{
+		bool[] flags = null;
+		ConsoliAds.onRewardedVideoAdCompletedEvent += () => flags = new[] { RobotTransformation.transformationbool, Hulk_rewarded_video.hulkrewardedbool,
+			LaserRewardedVideo.LASERRewardedVideobool, HealthRewardedVideo.healthincreasebool, TimerRewardedVideo.timer_rewarded_video_bool,
+			KnifeAttack.KnifeAttckbool, KnifeAttack.KnifeVideoBool, GameSetup.move_to_next_level_bool };
 		Play(1);
 		string[] watch = { "WatchVideoToTranform", "WatchVideoTojump", "WatchVideoTodisableLaser", "WatchVideoToincreaseHealth",
 			"WatchVideoToIncreaseTime", "WatchVideoToCollectKnife", "WatchVideotoUseKnife", "WatchVideotoMoveNextLevel" };
 		for (int i = 0; i < watch.Length; i++)
 		{
 			Do("GameManager " + watch[i], "wait " + (i == 0 ? 3.6 : 0));
-			bool[] flags = { RobotTransformation.transformationbool, Hulk_rewarded_video.hulkrewardedbool, LaserRewardedVideo.LASERRewardedVideobool,
-				HealthRewardedVideo.healthincreasebool, TimerRewardedVideo.timer_rewarded_video_bool, KnifeAttack.KnifeAttckbool, KnifeAttack.KnifeVideoBool,
-				GameSetup.move_to_next_level_bool };
 			for (int f = 0; f < flags.Length; f++) Assert.Equal(f == i, flags[f]);
 		}
 		Assert.Empty(Host.Errors);
