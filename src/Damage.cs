@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// On a hand, foot or shot: hurts what it touches while its owner sends damage, and keeps the last
-/// object hurt.
+/// object hurt; a police car it touches is destroyed, pushed along the hitter's forward.
 /// </summary>
 public class Damage : MonoBehaviour {
 
@@ -12,6 +12,10 @@ public class Damage : MonoBehaviour {
 	public GameObject collidedObject;
 
 	void OnTriggerEnter (Collider other) {
+		CarDestruction car = other.GetComponent<CarDestruction> ();
+		if (car != null && !car.isDestroyed && other.transform.root != transform.root && CanSendDamage ()) {
+			car.Destroy (transform.root.gameObject);
+		}
 		HealthManager health = other.GetComponent<HealthManager> ();
 		if (health == null || other.transform.root == transform.root || !CanSendDamage ()) {
 			return;

@@ -197,6 +197,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         // here for each new run of the level.
         bulletCount = maxBullet;
         timePassed = 0;
+        HealthManager.laserOnce = false;
 
         // Requires a GamePlay component on this same GameObject.
         maxTarget = GetComponent<GamePlay>().maxTarget;

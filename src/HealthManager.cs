@@ -55,9 +55,6 @@ public class HealthManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
         playerDead = false;
-        // laserOnce is static, so any instance's Start re-arms the laser panel for the whole
-        // scene.
-        laserOnce = false;
 
         // A body first shown mid-level (the robot) keeps the health handed to it.
         if (currentHealth == 0) currentHealth = maxHealth;

@@ -36,7 +36,8 @@ public class HealthRewardedVideo : MonoBehaviour ,IGSSInAppPurchases
     {
         // Polled every frame. Only Health_panel_false sets backbool to true, so until then the
         // panel reopens whenever health is 20 or less.
-        if(HealthManager.hm.currentHealth <= 20 && HealthManager.hm.behaviour == HealthManager.BehaviourAction.player && backbool == false)
+        HealthManager health = GameObject.FindGameObjectWithTag("Player").GetComponent<HealthManager>();
+        if(health.currentHealth <= 20 && health.behaviour == HealthManager.BehaviourAction.player && backbool == false)
         {
             Time.timeScale = 0;                       
             healthpanel.SetActive(true);

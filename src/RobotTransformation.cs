@@ -264,6 +264,7 @@ public class RobotTransformation : MonoBehaviour, IGSSInAppPurchases {
 					AdditionalMonsterPanelButton.SetActive (false);
 				}
 			}
+			basicCharacter.transform.Find("ActionCam").gameObject.SetActive(false);
         }
     }
 

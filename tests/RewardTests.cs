@@ -199,4 +199,23 @@ public class RewardTests : GameTest
 		Assert.True(On("increase_timer_panel"));
 		Assert.Equal(0f, Time.timeScale);
 	}
+
+	[Fact]
+	public void ArmedHitBurnsACarAndCameraAndPanelsFollowTheActiveBody()
+	{
+		Play(1);
+		Do("move Player 6 0 0", "GameManager laser_panel_false", "move Player 0 0 0", "GameManager hulk_panel_true", "wait 3.6", "move basicRobot 6 0 0");
+		Assert.False(On("LaserPanel"));
+		Do("move basicRobot 0 0 0", "GameManager prisoner", "wait 1.1", "Player ApplyDamage 65", "wait 0.1");
+		Assert.True(On("Player") && !Shown("ActionCam") && On("healthpanel"));
+		MissionSelection.MissionSelect = 2;
+		LevelSelection.LevelSelect = 6;
+		Load("cityLevels");
+		Do("GameManager btn_Play", "move Player 0 0 21", "wait 2.5", "Player ApplyDamage 85", "wait 0.1");
+		Assert.True(On("Officer1") && On("healthpanel"));
+		GameObject car = GameObject.Find("PoliceCar");
+		float z = car.transform.position.z;
+		Do("GameManager Health_panel_false", "Player EnableDamage true", "move Player 0 0 " + (z - 2.2f), "wait 1");
+		Assert.True(car.GetComponent<CarDestruction>().isDestroyed && car.transform.position.z > z && On("Fire(Clone)"));
+	}
 }
