@@ -14,7 +14,7 @@ public static class Commands
 		if (w.Length == 0) return;
 		try { Command(w); }
 		catch (Exception e) { Console.WriteLine(line.Trim() + ": " + (e is IndexOutOfRangeException ? "a value is missing" : e.Message)); }
-		while (Host.SceneJustLoaded) Host.Frame(); // a player first sees a loaded scene after its first frame
+		while (Host.SceneJustLoaded && !Host.HasQuit) Host.Frame(); // a player first sees a loaded scene after its first frame
 	}
 
 	static void Command(string[] w)
