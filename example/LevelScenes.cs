@@ -176,7 +176,7 @@ public static class LevelScenes
 		Part("LeftFoot", player, -0.2f, 0.4f, 0.1f).With<Damage>(d => d.source = "foot");
 		Part("RightFoot", player, 0.2f, 0.4f, 0.1f).With<Damage>(d => d.source = "foot");
 		GameObject knife = Part("knife", player, 0.3f, 1.2f, 0.6f, false);
-		knife.With<Decrease_Enemy_Health_on_knife>(k => k.bloodparticle = Obj("bloodparticle").With<ParticleSystem>());
+		knife.With<Decrease_Enemy_Health_on_knife>(k => k.bloodparticle = Host.Prefab("bloodparticle").With<ParticleSystem>());
 		GameObject shot = Part("webShot", player, 0f, 1.2f, 0.2f);
 		shot.With<Damage>(d => d.source = "webShot");
 		Obj("ActionCamera", shot, false).With<Camera>();

@@ -17,7 +17,7 @@ public static class MainMenuScene
 	{
 		Obj("BackgroundMusic").With<AudioSource>();
 		Obj("TimeManagement").With<TimeManagement>();
-		Obj("UnityAds").With<UnityAdvertisement>();
+		Obj("UnityAds").With<UnityAdvertisement>(u => u.maxTriggerMints = 2);
 		GameObject menu = Obj("MainMenu");
 		menu.With<AudioSource>();
 		menu.With<MainMenu>(m =>

@@ -23,11 +23,9 @@ public class Decrease_Enemy_Health_on_knife : MonoBehaviour {
         if (other.gameObject.tag == "Enemy")
         {
             other.gameObject.GetComponent<HealthManager>().currentHealth = 0;
-            // The effect is spawned from the prefab, but Play and the move act on the referenced
-            // particle system, not the new copy.
-            Instantiate(bloodparticle);
-            bloodparticle.Play();
-            bloodparticle.transform.position = other.transform.position;
+            ParticleSystem blood = Instantiate(bloodparticle);
+            blood.Play();
+            blood.transform.position = other.transform.position;
         }
     }
 }

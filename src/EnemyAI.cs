@@ -57,7 +57,7 @@ public class EnemyAI : MonoBehaviour
 	public GameObject shootGun;
 	AudioSource audioSource;
 	public AudioClip shootSound;
-	public static float shootDelay;
+	public float shootDelay;
 	[HideInInspector]
 	public bool gotKillShot;
 	[HideInInspector]

@@ -84,8 +84,7 @@ public class GamePlay : MonoBehaviour {
        
             if (levelDiscription == LevelDiscription.Prison)
             {
-                // The once flag stops LevelFinish from being called on every frame in Prison
-                // levels.
+                // The once flag stops LevelFinish from being called on every frame.
                 if (targetCount >= (maxTarget + 2) && !once)
                 {
                     GameObject.Find("GameManager").GetComponent<GameSetup>().LevelFinish(1f);
@@ -93,10 +92,11 @@ public class GamePlay : MonoBehaviour {
                     once = true;
                 }
             }
-            else if (targetCount >= maxTarget)
+            else if (targetCount >= maxTarget && !once)
             {
                 GameObject.Find("GameManager").GetComponent<GameSetup>().LevelFinish(1f);
                 Debug.Log("adyala jail");
+                once = true;
             }
         }
 

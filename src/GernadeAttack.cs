@@ -80,16 +80,15 @@ public class GernadeAttack : MonoBehaviour {
     {
         anim.SetBool("gernade_throw", true);
         anim.applyRootMotion = true;
-        // The coroutine turns root motion off right away, before its first yield, and clears the
-        // throw bool after grenadeThrowDuration.
+        // The coroutine turns root motion off and clears the throw bool after grenadeThrowDuration.
         StartCoroutine(gernadeAnim_false());
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("UINavigation:Granade_btn_clicked:Granade_Used", 0f);
     }
 
     public IEnumerator gernadeAnim_false()
     {
-        anim.applyRootMotion = false;
         yield return new WaitForSeconds(grenadeThrowDuration);
+        anim.applyRootMotion = false;
         anim.SetBool("gernade_throw", false);
     }
 

@@ -82,7 +82,8 @@ public class HealthManager : MonoBehaviour {
         // playerDead latches so the death logic runs once; Revive clears it.
         if (currentHealth <= 0 && !playerDead)
         {
-            audioSource.PlayOneShot(deathSound);
+            if (audioSource)
+                audioSource.PlayOneShot(deathSound);
             playerDead = true;
             anim.SetTrigger("dead");
 
@@ -230,11 +231,12 @@ public class HealthManager : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Leaving any trigger, not only the slowMotion one, resets the time scale to 1. This also
-    /// unpauses the game if the laser panel set it to 0.
+    /// The player leaving a slowMotion zone resets the time scale to 1.
     /// </summary>
     public void OnTriggerExit(Collider other)
     {
+        if (behaviour != BehaviourAction.player || !other.gameObject.CompareTag("slowMotion"))
+            return;
         Time.timeScale = 1;
         Time.fixedDeltaTime = 0.02f ;
         print("The exit time scale is "+Time.timeScale);

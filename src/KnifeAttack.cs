@@ -79,6 +79,7 @@ public class KnifeAttack : MonoBehaviour
     {
         if(other.gameObject.tag == "knife")
         {
+            Knife = other.gameObject;
             CollectedKnife();
             
         }
@@ -98,7 +99,8 @@ public class KnifeAttack : MonoBehaviour
     public void CollectedKnife()
     {
         Time.timeScale = 1;
-        Knife = GameObject.FindGameObjectWithTag("knife");
+        if (!Knife)
+            Knife = GameObject.FindGameObjectWithTag("knife");
         Destroy(Knife);
         knifeAttackBtn.SetActive(true);
         knife.SetActive(true);

@@ -5,6 +5,7 @@ using UnityEngine;
 public class Lightsonoff : MonoBehaviour {
 
     public GameObject light;
+    bool lightsRunning;
 
 	// Use this for initialization
 	void Start () {
@@ -14,20 +15,23 @@ public class Lightsonoff : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        // A new coroutine starts every frame. Each one turns the light on, then off 3 s later.
-        StartCoroutine(lights_on());
+        // A new coroutine starts once the last one has ended: on for 3 s, then off for a frame.
+        if (!lightsRunning)
+            StartCoroutine(lights_on());
 	}
 
     public IEnumerator lights_on()
     {
 
 
+        lightsRunning = true;
         light.SetActive(true);
 
 
         yield return new WaitForSeconds(3.0f);
 
         light.SetActive(false);
+        lightsRunning = false;
 
     }
 }

@@ -59,7 +59,7 @@ public class MissionStory : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (imageCount == Images.Length - 1 && audioCount == audioClip.Length)
+        if (imageCount == Images.Length - 1 && audioClip != null && audioCount == audioClip.Length)
         {
             SkipBtn();
             Debug.Log("Complete");

@@ -27,11 +27,11 @@ public class ObjectRotation : MonoBehaviour {
 			}
 			if(y)
 			{
-				transform.Rotate(transform.rotation.x, speed * Time.unscaledDeltaTime, transform.rotation.z);
+				transform.Rotate(0, speed * Time.unscaledDeltaTime, 0);
 			}
 			if(z)
 			{
-				transform.Rotate(transform.rotation.x, transform.rotation.y, speed * Time.unscaledDeltaTime);
+				transform.Rotate(0, 0, speed * Time.unscaledDeltaTime);
 			}	
 		}
 	}

@@ -38,6 +38,7 @@ public class PrivacyPolicyHandler : MonoBehaviour
     {
         EnablePrivacyLink(false);
         EnablePrivacyButton(false);
+        StopAllCoroutines();
         isPanelActive = true;
         EnablePrivacyPanel(true);
     }

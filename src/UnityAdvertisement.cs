@@ -18,7 +18,7 @@ public class UnityAdvertisement : MonoBehaviour {
 
 	public static bool unlockLevelReady;
 
-	private int maxTriggerMints;
+	public int maxTriggerMints;
 	private int minutesPassed;
 	private float timePassed;
 

@@ -57,7 +57,11 @@ public class FightingTests : GameTest
 	[Fact]
 	public void HealthDeathsLasersSlowMotionAndBulletKills()
 	{
-		Play();
+		LevelSelection.LevelSelect = MissionSelection.MissionSelect = 1;
+		Host.LoadScene("prisonLevels");
+		Object.Destroy(Find("Enemy1").GetComponent<AudioSource>());
+		Host.Frame();
+		Do("GameManager btn_Play");
 		Do("move Player 6 0 0");
 		Assert.True(Find("LaserPanel") != null && Time.timeScale == 0f);
 		Do("GameManager laser_panel_false", "move Player 0 0 0", "move Player 6 0 0");
@@ -110,7 +114,8 @@ public class FightingTests : GameTest
 		Do("move Enemy1 0 0 20", "move Player 0 0 19", "wait 1");
 		Assert.False(Anim("Player").GetBool("knife_Attack"));
 		Assert.Equal(0f, Health("Enemy1"));
-		Assert.Equal(Find("Enemy1").transform.position, Find("bloodparticle").transform.position);
+		Assert.Equal(Find("Enemy1").transform.position, Find("bloodparticle(Clone)").transform.position);
+		Assert.True(Find("bloodparticle(Clone)").GetComponent<ParticleSystem>().isPlaying);
 	}
 
 	[Fact]
@@ -221,13 +226,13 @@ public class FightingTests : GameTest
 		foreach ((int level, float delay) in new[] { (2, 20f), (3, 15f), (4, 10f), (5, 5f) })
 		{
 			Play(level);
-			Assert.InRange(EnemyAI.shootDelay, delay - 0.5f, delay);
+			Assert.InRange(AI("Enemy2").shootDelay, delay - 0.5f, delay);
 		}
-		Do("move Player 165 0 36", "wait 2", "Enemy2 Shoot", "wait 0.1");
+		Do("move Player 165 0 36", "wait 3.5", "Enemy2 Shoot", "wait 0.1");
 		Assert.Equal(100f, Health("Player"));
 		Do("wait 4", "Enemy2 Shoot", "wait 0.1");
 		Assert.Equal(90f, Health("Player"));
-		Assert.InRange(EnemyAI.shootDelay, 4.5f, 5f);
+		Assert.InRange(AI("Enemy2").shootDelay, 4.5f, 5f);
 	}
 
 	[Fact]

@@ -92,6 +92,9 @@ public class LevelTests : GameTest
 		Level(2, 7, "cityLevels");
 		Do("GameManager btn_Play");
 		Assert.Equal("0/2", Text("targetText"));
+		GamePlay.targetCount = 2;
+		string said = Said("wait 2");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(said, ":LevelCompleted"));
 	}
 
 	[Fact]

@@ -183,6 +183,8 @@ public class MainMenuTests : GameTest
 		Load("MainMenu");
 		Host.Frame();
 		Assert.Single(Host.Live, g => g.GetComponent<UnityAdvertisement>() != null);
+		Assert.False(UnityAdvertisement.canShowUnlockReward);
+		Do("wait 125");
 		Assert.True(UnityAdvertisement.canShowUnlockReward);
 	}
 

@@ -72,6 +72,13 @@ public class TutorialTests : GameTest
 		Do("wait 2.5");
 		Assert.Equal(new[] { "Narration1", "Narration2", "Narration3" }, audio.Played.Select(c => c.name));
 		Assert.True(MissionStory.GameStarted && !On("MissionStory"));
+		MissionStory.GameStarted = false;
+		Host.LoadScene("prisonLevels");
+		MissionStory single = Get<MissionStory>("MissionStory");
+		single.Images = new[] { single.Images[0] };
+		Do("wait 4");
+		Assert.Empty(Host.Errors);
+		Assert.True(MissionStory.GameStarted && !On("MissionStory"));
 	}
 
 	[Fact]
@@ -154,7 +161,7 @@ public class TutorialTests : GameTest
 		Do("wait 1");
 		Assert.Single(Host.Live, g => g.name == "MuzzleFlash(Clone)");
 		Do("wait 1");
-		Assert.True(On("Smoke1") && !On("Smoke2") && !On("light"));
+		Assert.True(On("Smoke1") && !On("Smoke2") && On("light"));
 		Do("move HandTarget 1 2 3");
 		Assert.Equal(new Vector3(1, 2, 3), Obj("LeftHand").transform.position);
 		ParticleSystem particles = Get<ParticleSystem>("TransformParticles");
