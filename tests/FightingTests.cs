@@ -1,4 +1,4 @@
-// Tests of jobs 28-37, fighting: enemies, bullets, health, melee, knife, grenade, kill shot, kill trigger, police cars, ragdoll; then their rules.
+// Tests of fighting: enemies, bullets, health, melee, knife, grenade, kill shot, kill trigger, police cars, ragdoll; then their rules.
 using UnityEngine;
 using Xunit;
 

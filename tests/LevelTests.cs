@@ -1,4 +1,4 @@
-// Tests of jobs 20-27, a level: setup, HUD, pause, goal, level complete and failed, end buttons, gun; then the rules they rest on.
+// Tests of a level: setup, HUD, pause, goal, level complete and failed, end buttons, gun; then the rules they rest on.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Tests of jobs 1-10, the main menu: coins, play, exit, ads, store, links, privacy policy, daily bonus; then the rules they rest on.
+// Tests of the main menu: coins, play, exit, ads, store, links, privacy policy, daily bonus; then the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Tests of jobs 38-42, transformation and rewards: robot, rewarded videos, jump, laser, health and time panels, store; then their rules.
+// Tests of transformation and rewards: robot, rewarded videos, jump, laser, health and time panels, store; then their rules.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Tests of jobs 11-19: player, mission and level selection and loading, from the main menu on, and the rules they rest on.
+// Tests of player, mission and level selection and loading, from the main menu on, and the rules they rest on.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -1,4 +1,4 @@
-// Tests of jobs 43-48: tutorial, story, story typing, steering, cameras and effects; then the rules they rest on.
+// Tests of the tutorial, story, story typing, steering, cameras and effects; then the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
