@@ -34,12 +34,12 @@ public class GrenadeFunctionality : MonoBehaviour {
         Collider[] colliders = Physics.OverlapSphere(transform.position, radius);
         foreach (Collider nearby in colliders)
         {
-            HealthManager r = nearby.GetComponent<HealthManager>();
-            if(r != null)
+            HealthManager health = nearby.GetComponent<HealthManager>();
+            if(health != null)
             {
                 // Kills anything with HealthManager in range, including the player; the force
                 // field is not applied.
-                r.currentHealth = 0;
+                health.currentHealth = 0;
             }
         }
         Destroy(gameObject);

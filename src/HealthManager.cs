@@ -17,7 +17,7 @@ public class HealthManager : MonoBehaviour {
     AudioSource audioSource;
     public AudioClip deathSound;
     public bool playerDead;
-    GameObject MainCamera;
+    GameObject GameManager;
     string hitSource;
 
     int totalDamage;
@@ -51,7 +51,6 @@ public class HealthManager : MonoBehaviour {
     GameObject player;
     Vector3 player_enemy_distance;
 
-    [HideInInspector]
     // Use this for initialization
     void Start () {
         playerDead = false;
@@ -59,7 +58,7 @@ public class HealthManager : MonoBehaviour {
         // A body first shown mid-level (the robot) keeps the health handed to it.
         if (currentHealth == 0) currentHealth = maxHealth;
         lightcurrentHealth = lightmaxHealth;
-        MainCamera = GameObject.Find("GameManager");
+        GameManager = GameObject.Find("GameManager");
 
         anim = GetComponent<Animator>();
 
@@ -132,7 +131,7 @@ public class HealthManager : MonoBehaviour {
                 }
                 // Untagging stops this body from being found again by "Enemy" searches, such as
                 // the one below and in GamePlay.Start.
-                gameObject.tag = ("Untagged");
+                gameObject.tag = "Untagged";
 
                 if (GameObject.FindGameObjectWithTag("Enemy") != null)
                 {
@@ -151,7 +150,7 @@ public class HealthManager : MonoBehaviour {
             {
                 Debug.Log("PlayerDeadCllaed");
                 anim.SetTrigger("dead");
-                MainCamera.GetComponent<GameSetup>().GameOver(2f);
+                GameManager.GetComponent<GameSetup>().GameOver(2f);
             }
         }
         
@@ -197,7 +196,7 @@ public class HealthManager : MonoBehaviour {
                     LaserLightPanel.SetActive(true);
                     laserOnce = true;
 
-                    MainCamera.GetComponent<GameSetup>().ClearUI();
+                    GameManager.GetComponent<GameSetup>().ClearUI();
                     GameObject.Find("Pivot").GetComponent<CameraShake>().enabled = false;
                 }
                 else

@@ -114,10 +114,9 @@ public class LevelSelection : MonoBehaviour,IGSSInAppPurchases {
 		OnLoading ();
 		// Characters from index 5 on must form an integer, e.g. "Level3" gives 3. Otherwise
 		// Convert.ToInt32 throws a FormatException.
-		string value1 = levelName.Substring (5);
-		int anothervalue = System.Convert.ToInt32 (value1);
+		int levelNumber = System.Convert.ToInt32 (levelName.Substring (5));
 			// Global level number: mission 2, button 3 gives 3 + (2-1)*5 = 8.
-			LevelSelect = anothervalue + ((MissionSelection.MissionSelect-1) * 5);
+			LevelSelect = levelNumber + ((MissionSelection.MissionSelect-1) * 5);
 		Debug.Log ("Level Slected" +LevelSelect);
 
 		GameAnalytics.NewDesignEvent("UINavigation:LevelselectionScreen:" + LevelSelect + "_btnClicked");//GA_events

@@ -10,7 +10,7 @@ public class TextTyping : MonoBehaviour {
 	public AudioSource audioSource;
 
 	public string StoryText = string.Empty;
-	private int l = 0;
+	private int letterIndex = 0;
 
 	/// <summary>
 	/// Scene names must have a number after the first five characters, or ToInt32 throws. Levels
@@ -18,31 +18,30 @@ public class TextTyping : MonoBehaviour {
 	/// </summary>
 	void Start() 
 	{
-		string lvl1 = Application.loadedLevelName.Substring(5);
-		int number1 = System.Convert.ToInt32(lvl1);
-		if (number1 == 1) 
+		int levelNumber = System.Convert.ToInt32(Application.loadedLevelName.Substring(5));
+		if (levelNumber == 1) 
 		{
 			StoryText = "Cop: Where is MR. RB \nPrisoner: He is in the city club, catch him if u can.";
 		}
-		if(number1 == 2)
+		if(levelNumber == 2)
 		{
 			StoryText = "Cop: Mr. RB finally you are busted.";  
 		}
 
-		if (number1 == 6) 
+		if (levelNumber == 6) 
 		{
 			StoryText = "Cop: Your brother is involved in drug dealing? \nRB: yes.\nCop: where he is?\nRB: you can find him on country side sea port.\n";  
 		}
-		if(number1 == 9)
+		if(levelNumber == 9)
 		{
 			StoryText = "Mr. RB's brother is arrested";   
 		}
 
-		if (number1 == 16) 
+		if (levelNumber == 16) 
 		{
 			StoryText = "Cop: Who is involved in explosives smuggling.\nRB: Dr. jay\nCOP: where we can find him\nRB: Main city buliding";
 		}
-		if(number1 == 17)
+		if(levelNumber == 17)
 		{
 			StoryText = "Explosives smuggling accused person is arrested";
 		}
@@ -79,7 +78,7 @@ public class TextTyping : MonoBehaviour {
 			// Scaled time, so typing stalls while timeScale is 0.
 			yield return new WaitForSeconds(t);
 			
-			audioSource.GetComponent<AudioSource>().PlayOneShot(clip);
+			audioSource.PlayOneShot(clip);
 			
 			missionOne(str);
 			StartCoroutine (MissionCorutine(t,str));
@@ -88,12 +87,12 @@ public class TextTyping : MonoBehaviour {
 
 	public void missionOne(string st) 
 	{
-		if (l < st.Length)
+		if (letterIndex < st.Length)
 		{
-			// Indexes StoryText and not st, so the two must be the same string. The index l is
+			// Indexes StoryText and not st, so the two must be the same string. letterIndex is
 			// never reset, so typing a second message continues from the old position.
-			StoryBoard.text = StoryBoard.text + StoryText[l];
-			l += 1;
+			StoryBoard.text = StoryBoard.text + StoryText[letterIndex];
+			letterIndex += 1;
 		}
 		else 
 		{
