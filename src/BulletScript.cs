@@ -54,7 +54,7 @@ public class BulletScript : MonoBehaviour {
 					hit.collider.gameObject.GetComponent <Animator> ().SetTrigger ("hitReactTrig");
 					hit.collider.gameObject.GetComponent <Animator> ().SetInteger ("hitReaction", 2);
 				}
-				GameObject hitP = Instantiate (	this.hitParticles, hit.point - new Vector3 (0f,0f,0f), Quaternion.identity);
+				GameObject hitP = Instantiate (this.hitParticles, hit.point, Quaternion.identity);
 				Destroy (hitP, 3.0f);
 				// RequireReceiver logs an error if the hit object has no ApplyDamage method.
 				hit.transform.gameObject.SendMessage ("ApplyDamage", this.palyerDamage, SendMessageOptions.RequireReceiver);
@@ -90,7 +90,7 @@ public class BulletScript : MonoBehaviour {
 					hit.collider.gameObject.GetComponent <Animator> ().SetInteger ("hitReaction", 2);
 				}
 				// Particles spawn at the first contact point and are removed after 3 seconds.
-				GameObject hitP = Instantiate (	this.hitParticles, hit.contacts[0].point - new Vector3 (0f,0f,0f), Quaternion.identity);
+				GameObject hitP = Instantiate (this.hitParticles, hit.contacts[0].point, Quaternion.identity);
 				Destroy (hitP, 3.0f);
 				hit.transform.gameObject.SendMessage ("ApplyDamage", this.palyerDamage, SendMessageOptions.RequireReceiver);
 			}

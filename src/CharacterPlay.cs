@@ -8,7 +8,7 @@ public class CharacterPlay : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		this.audioSource = base.GetComponent <AudioSource> ();
+		this.audioSource = GetComponent <AudioSource> ();
 	}
 	
 	// Update is called once per frame

@@ -230,8 +230,6 @@ public class EnemyAI : MonoBehaviour
 	void Chase()
 	{
 		animator.SetFloat("speed", 1f);
-		Vector3 forward = transform.forward;
-		forward *= moveSpeed;
 		transform.position = Vector3.MoveTowards(transform.position, target.position,  moveSpeed * Time.deltaTime);
 	}
 
@@ -276,10 +274,10 @@ public class EnemyAI : MonoBehaviour
 	public void Shoot(){
 		if(shootDelay <= 0){
 			audioSource.PlayOneShot(shootSound);
-			GameObject go = (GameObject) Instantiate(bulletPrefab, bulletSpawn.position, bulletSpawn.rotation);
+			GameObject go = Instantiate(bulletPrefab, bulletSpawn.position, bulletSpawn.rotation);
 			go.GetComponent<BulletScript>().fireSource = this.gameObject;
 
-			GameObject sh = (GameObject) Instantiate(ShootParticle, bulletSpawn.position, bulletSpawn.rotation);
+			Instantiate(ShootParticle, bulletSpawn.position, bulletSpawn.rotation);
 			if(LevelSelection.LevelSelect == 2){
 				shootDelay = 20f;
 			}else if(LevelSelection.LevelSelect == 3){

@@ -252,7 +252,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         lvl1_2_gun_btn.SetActive(true);
     }
 
-    System.Collections.IEnumerator LightDelay()
+    IEnumerator LightDelay()
     {
         yield return new WaitForSeconds(3f);
         RenderSettings.ambientSkyColor = new Color(0.1397059f, 0.1397059f, 0.1397059f, 1f);
@@ -524,7 +524,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         GameAnalytics.NewDesignEvent("UINavigation:RestartBtnClicked");
     }
 
-    private System.Collections.IEnumerator waitForSceneToload()
+    private IEnumerator waitForSceneToload()
     {
         yield return new WaitForSeconds(2f);
         SceneManager.LoadScene("loadingScene");
@@ -564,7 +564,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         StartCoroutine(LevelFinishDelay(timeDelay));
     }
 
-    System.Collections.IEnumerator LevelFinishDelay(float time)
+    IEnumerator LevelFinishDelay(float time)
     {
         Debug.Log("Finish");
         yield return new WaitForSeconds(time);
@@ -617,7 +617,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         }
     }
 
-    System.Collections.IEnumerator GameOverDelay(float time)
+    IEnumerator GameOverDelay(float time)
     {
         yield return new WaitForSeconds(time);
         gameOver = true;
@@ -702,7 +702,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         }
     }
 
-    System.Collections.IEnumerator InstructionDelay(float time)
+    IEnumerator InstructionDelay(float time)
     {
         yield return new WaitForSeconds(time);
         if (LevelSelection.LevelSelect == 1)
@@ -720,8 +720,8 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
     {
         // Every object moved into the DontDestroyOnLoad scene is destroyed, not just those from
         // this level.
-        var Scene = SceneManager.GetSceneByName("DontDestroyOnLoad");
-        var rootObj = Scene.GetRootGameObjects();
+        var scene = SceneManager.GetSceneByName("DontDestroyOnLoad");
+        var rootObj = scene.GetRootGameObjects();
         foreach (var obj in rootObj)
         {
             Destroy(obj);
@@ -775,7 +775,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         }
     }
 
-    System.Collections.IEnumerator GotoNextLevel()
+    IEnumerator GotoNextLevel()
     {
 
         yield return new WaitForSeconds(2f);
@@ -803,7 +803,7 @@ public class GameSetup : MonoBehaviour, IGSSInAppPurchases
         }
     }
 
-    public System.Collections.IEnumerator unlock_all_monsters()
+    public IEnumerator unlock_all_monsters()
     {
         // The 2 s wait uses scaled time, so it does not finish while timeScale is already 0.
         yield return new WaitForSeconds(2f);

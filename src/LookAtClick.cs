@@ -13,7 +13,7 @@ public class LookAtClick : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-       if ((Input.GetMouseButtonDown(0)))
+       if (Input.GetMouseButtonDown(0))
        {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;

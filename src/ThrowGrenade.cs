@@ -20,8 +20,7 @@ public class ThrowGrenade : MonoBehaviour
 	}
 	public void throwgrenade()
 	{
-		GameObject grenadeInstance;
-		grenadeInstance = Instantiate (GrenadePrefab, transform.position, transform.rotation) as GameObject; 
+		GameObject grenadeInstance = Instantiate (GrenadePrefab, transform.position, transform.rotation);
 		
 		Rigidbody instanceRigidbody = grenadeInstance.GetComponent<Rigidbody>();
 		instanceRigidbody.AddForce(jagha.forward * ThrowForce, ForceMode.Impulse);
